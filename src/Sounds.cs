@@ -15,12 +15,14 @@ public class Sounds : MonoBehaviour {
     public AudioClip golds;
 
     private int musicNum;
-    private int oldNum;
+    /// <summary>
+    /// Shared by every tissue, so each pull avoids the sound of the one before it.
+    /// </summary>
+    private static int oldNum = 1;
 
 	// Use this for initialization
 	void Start () {
 	    Instance = this;
-        oldNum = 1;
 	}
 	
 
