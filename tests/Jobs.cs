@@ -121,6 +121,13 @@ public class Jobs : IDisposable
         string[] sounds = output.ToString().Split('\n').Where(l => l.StartsWith("sound: music")).ToArray();
         Assert.Equal(79, sounds.Length);
         Assert.All(sounds.Skip(1).Zip(sounds), p => Assert.NotEqual(p.First, p.Second));
+
+        Pull(game, 18);
+        Assert.NotEmpty(GameObject.FindGameObjectsWithTag("TissueDoneTag"));
+        Pull(game, 1);
+        Assert.Empty(GameObject.FindGameObjectsWithTag("TissueDoneTag"));
+        Pull(game, 50);
+        Assert.Equal("TeddyTag", Scene.InBox().Single().tag);
     }
 
     [Fact]

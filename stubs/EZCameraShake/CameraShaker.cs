@@ -38,7 +38,7 @@ namespace EZCameraShake
 
     public class CameraShakeInstance
     {
-        public float Magnitude, Roughness;
+        readonly float magnitude, roughness;
         /// <summary>The shaker drops the shake once it is inactive.</summary>
         public bool DeleteOnInactive;
         float fade, fadeInTime, fadeOutTime, tick;
@@ -46,8 +46,8 @@ namespace EZCameraShake
 
         public CameraShakeInstance(float magnitude, float roughness)
         {
-            Magnitude = magnitude;
-            Roughness = roughness;
+            this.magnitude = magnitude;
+            this.roughness = roughness;
         }
 
         public CameraShakeState CurrentState => sustain ? (fade < 1 ? CameraShakeState.FadingIn : CameraShakeState.Sustained)
@@ -69,8 +69,8 @@ namespace EZCameraShake
         internal Vector3 Step(float deltaTime)
         {
             fade = sustain ? Math.Min(1, fade + deltaTime / fadeInTime) : Math.Max(0, fade - deltaTime / fadeOutTime);
-            tick += deltaTime * Roughness;
-            return new Vector3((float)Math.Sin(tick * 7.3), (float)Math.Sin(tick * 5.1 + 1), 0) * (Magnitude * fade * 0.05f);
+            tick += deltaTime * roughness;
+            return new Vector3((float)Math.Sin(tick * 7.3), (float)Math.Sin(tick * 5.1 + 1), 0) * (magnitude * fade * 0.05f);
         }
     }
 }

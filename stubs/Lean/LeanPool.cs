@@ -19,7 +19,7 @@ namespace Lean
         }
 
         /// <summary>Takes a ready clone, or makes one, and places it.</summary>
-        public GameObject FastSpawn(Vector3 position, Quaternion rotation, Transform parent)
+        public void FastSpawn(Vector3 position, Quaternion rotation, Transform parent)
         {
             ready.RemoveAll(c => c == null);
             GameObject clone = ready.Count > 0 ? ready[0] : Instantiate(Prefab);
@@ -28,7 +28,6 @@ namespace Lean
             clone.transform.position = position;
             clone.transform.rotation = rotation;
             clone.SetActive(true);
-            return clone;
         }
     }
 }

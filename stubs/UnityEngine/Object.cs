@@ -17,8 +17,6 @@ namespace UnityEngine
         static bool Alive(Object o) => !(o is null) && !o.destroyed;
         public static bool operator ==(Object a, Object b) => Alive(a) || Alive(b) ? ReferenceEquals(a, b) : true;
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public override bool Equals(object other) => other is Object o ? this == o : other is null && !Alive(this);
-        public override int GetHashCode() => base.GetHashCode();
 
         /// <summary>Takes effect at the end of the frame.</summary>
         public static void Destroy(Object obj)
