@@ -23,7 +23,7 @@ public class Scene
         Host.Reset();
         var s = new Scene();
         menuScript menu = s.Menu = new GameObject("Menu").AddComponent<menuScript>();
-        SaveData save = new GameObject("SaveData").AddComponent<SaveData>();
+        SaveData save = menu.saveMang = new GameObject("SaveData").AddComponent<SaveData>();
         GameObject ads = new GameObject("Ads");
         ads.AddComponent<AdManager>();
         new GameObject("IAP").AddComponent<IAPManager>();
