@@ -53,6 +53,7 @@ public class AdManager : MonoBehaviour
         {
             bannerView.Hide();
             bannerView.Destroy();
+            bannerView = null;
         }
     }
     private void RequestInterstitial()

@@ -558,6 +558,7 @@ public class menuScript : MonoBehaviour {
                 }
             }
             }
+            CancelInvoke("notpressingback");
             Invoke("notpressingback",1);
         }      
     }
