@@ -30,8 +30,6 @@ public class AdManager : MonoBehaviour
 
     public void ShowBanner()
     {
-        string bannerId = BannerId;
-
         // The view is static and outlives any one AdManager, so the old one goes first to keep a
         // single banner on screen.
         if (bannerView != null)
@@ -40,7 +38,7 @@ public class AdManager : MonoBehaviour
             bannerView.Destroy();
         }
         // Create a smart banner at the top of the screen.
-        bannerView = new BannerView(bannerId, AdSize.SmartBanner, AdPosition.Top);
+        bannerView = new BannerView(BannerId, AdSize.SmartBanner, AdPosition.Top);
 
         AdRequest request = new AdRequest.Builder().Build();
 
@@ -62,10 +60,8 @@ public class AdManager : MonoBehaviour
         // An ad that has already loaded is kept rather than replaced by a new request.
         if (interstitial != null && interstitial.IsLoaded()) return;
 
-        string ID = InterstitialId;
-
         // Initialize an InterstitialAd.
-        interstitial = new InterstitialAd(ID);
+        interstitial = new InterstitialAd(InterstitialId);
         // Create an empty ad request.
         AdRequest request = new AdRequest.Builder().Build();
         // Load the interstitial with the request.
