@@ -26,7 +26,7 @@ public class menuScript : MonoBehaviour {
 
     private bool GameReady;
 
-    private Timer timery;
+    private Timer timer;
     public static bool inGame=false;
     public static bool stopProducingTissues=false;
     public static int TissueCount = 0;
@@ -76,7 +76,7 @@ public class menuScript : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        timery = Timer.Instance;
+        timer = Timer.Instance;
         ShowMenu();
     }
 
@@ -211,7 +211,7 @@ public class menuScript : MonoBehaviour {
 
     void ResetTimer()
     {
-        timery.ResetTimer();
+        timer.ResetTimer();
     }
 
     
