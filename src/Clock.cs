@@ -6,16 +6,16 @@ using UnityEngine;
 /// </summary>
 public class Clock : MonoBehaviour
 {
-    public void Enabley()
+    public void Show()
     {
         gameObject.SetActive(true);
-        CancelInvoke("Disabley");
-        Invoke("Disabley", menuScript.Instance.TimeToRemoveClock);
+        CancelInvoke("Hide");
+        Invoke("Hide", menuScript.Instance.TimeToRemoveClock);
     }
 
-    public void Disabley()
+    public void Hide()
     {
-        CancelInvoke("Disabley");
+        CancelInvoke("Hide");
         gameObject.SetActive(false);
     }
 
@@ -26,7 +26,7 @@ public class Clock : MonoBehaviour
         // Keeps the timer from recolouring the time for a moment, so the green shows.
         menuScript.Instance.DontColorTime = true;
         Invoke("ColorTimeAgain", 1);
-        Disabley();
+        Hide();
     }
 
     void ColorTimeAgain()

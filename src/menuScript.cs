@@ -328,7 +328,7 @@ public class menuScript : MonoBehaviour {
 
     void SpawnClock()
     {
-        clokk.GetComponent<Clock>().Enabley();
+        clokk.GetComponent<Clock>().Show();
     }
 
     public void endGame()
@@ -347,7 +347,7 @@ public class menuScript : MonoBehaviour {
         eliminateObjInBox();
         inGame = false;
 
-        clokk.GetComponent<Clock>().Disabley();
+        clokk.GetComponent<Clock>().Hide();
 
         StartCoroutine("ShowFinishCanvas");
     }
@@ -379,7 +379,7 @@ public class menuScript : MonoBehaviour {
         eliminateObjInBox();
         inGame = false;
 
-        clokk.GetComponent<Clock>().Disabley();
+        clokk.GetComponent<Clock>().Hide();
 
         StartCoroutine("HideInGameCanvas");
         StartCoroutine("HideFinishCanvas");
