@@ -35,8 +35,8 @@ public class menuScript : MonoBehaviour {
     public Text FinalScore;
 
     private int Numbfrom100 = 0;
-    private int NumbfromNextClock = 90;
-    private int NumbfromNextClock2 = 0;
+    private int NextClockAt = 90;
+    private int NextClockExtraGap = 0;
 
     public bool DontColorTime;
     public Text bestTimeScore;
@@ -220,7 +220,7 @@ public class menuScript : MonoBehaviour {
         if (!FreeMode)
         {
             CountText.text = TissueCount.ToString();
-            timeBonusWhen.GetComponent<Text>().text = (NumbfromNextClock-TissueCount).ToString();
+            timeBonusWhen.GetComponent<Text>().text = (NextClockAt-TissueCount).ToString();
         }
     }
 
@@ -284,11 +284,11 @@ public class menuScript : MonoBehaviour {
                 startSeverEarthquake();
             }
 
-            if (TissueCount == NumbfromNextClock)
+            if (TissueCount == NextClockAt)
             {
                 SpawnClock();
-                NumbfromNextClock += (115 + NumbfromNextClock2);
-                NumbfromNextClock2 += 15;
+                NextClockAt += (115 + NextClockExtraGap);
+                NextClockExtraGap += 15;
             }
 
             if (!stopProducingTissues)
@@ -409,8 +409,8 @@ public class menuScript : MonoBehaviour {
         RandcoloredTissue = false;
         resetScore();
         Numbfrom100 = 0;
-        NumbfromNextClock = 90;
-        NumbfromNextClock2 = 0;
+        NextClockAt = 90;
+        NextClockExtraGap = 0;
         GameObject.Find("FakeTissuePlane").transform.localPosition = new Vector3(-0.6724371f,0.0499479f,0.07310647f);
         stopProducingTissues = false;
 
