@@ -43,7 +43,7 @@ public class menuScript : MonoBehaviour {
     public SaveData saveMang;
 
     public GameObject goldenParticle;
-    bool isPaused;
+    bool backPressedOnce;
     public Text pressbackagain;
 
     bool inHelpMenu;
@@ -549,8 +549,8 @@ public class menuScript : MonoBehaviour {
                 }
                 else if (!inHelpMenu && !inGame)
                 {
-                    if (!isPaused)
-                    { StartCoroutine("Nopause"); }
+                    if (!backPressedOnce)
+                    { StartCoroutine("AskToPressBackAgain"); }
                     else
                     {
                         Application.Quit();
@@ -570,13 +570,13 @@ public class menuScript : MonoBehaviour {
     }
 
 
-    IEnumerator Nopause()
+    IEnumerator AskToPressBackAgain()
     {
-        isPaused = true;
+        backPressedOnce = true;
         pressbackagain.text = "Press back\nagain to exit";
         yield return new WaitForSeconds(2);
         pressbackagain.text = string.Empty;
-        isPaused = false;
+        backPressedOnce = false;
     }
 
 
