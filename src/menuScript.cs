@@ -199,10 +199,10 @@ public class menuScript : MonoBehaviour {
 
         inGame = true;
 
-        Invoke("activateMenuBtb",1);
+        Invoke("activateMenuBtn",1);
     }
 
-    void activateMenuBtb()
+    void activateMenuBtn()
     {
         backBtn.GetComponent<Image>().CrossFadeAlpha(0, 0,false);
         backBtn.SetActive(true);
@@ -281,7 +281,7 @@ public class menuScript : MonoBehaviour {
             }
             else if (TissueCount == 500 || TissueCount == 1000 || TissueCount == 1500 || TissueCount == 2000)
             {
-                startSeverEarthquake();
+                startSevereEarthquake();
             }
 
             if (TissueCount == NextClockAt)
@@ -631,9 +631,9 @@ public class menuScript : MonoBehaviour {
         Text[] Texts = a.gameObject.GetComponentsInChildren<Text>();
         if (Texts != null)
         {
-            foreach (Text btn in Texts)
+            foreach (Text txt in Texts)
             {
-                btn.CrossFadeAlpha(1, Fadingspeed, false);
+                txt.CrossFadeAlpha(1, Fadingspeed, false);
             }
         }
     }
@@ -642,9 +642,9 @@ public class menuScript : MonoBehaviour {
         Text[] Texts = a.gameObject.GetComponentsInChildren<Text>();
         if (Texts != null)
         {
-            foreach (Text btn in Texts)
+            foreach (Text txt in Texts)
             {
-                btn.CrossFadeAlpha(0, Fadingspeed, false);
+                txt.CrossFadeAlpha(0, Fadingspeed, false);
             }
         }
     }
@@ -758,7 +758,7 @@ public class menuScript : MonoBehaviour {
 
 
     EZCameraShake.CameraShakeInstance _shakeInstance;
-    void startSeverEarthquake()
+    void startSevereEarthquake()
     {
         StartCoroutine(lightFlickering());
 
@@ -772,7 +772,7 @@ public class menuScript : MonoBehaviour {
 
         StartCoroutine(FovSmooth(60, false));
         StartCoroutine(ContinuousCameraRotation(5, true));
-        Invoke("stopSeverEarthquake" ,25);
+        Invoke("stopSevereEarthquake" ,25);
     }
 
     IEnumerator lightFlickering()
@@ -794,7 +794,7 @@ public class menuScript : MonoBehaviour {
         Lights.SetActive(true);
     }
 
-    void stopSeverEarthquake()
+    void stopSevereEarthquake()
     {
         _shakeInstance.StartFadeOut(5f);
         StartCoroutine(FovSmooth(75,true));
